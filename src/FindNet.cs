@@ -1,0 +1,63 @@
+using System.Net;
+using System.IO;
+using UnityEngine;
+
+public class FindNet : MonoBehaviour
+{
+    public GameObject popUp;
+
+    void Start()
+    {
+        Singleton<GameManager>.GetInstance().isGameOver = false;
+    }
+
+    /// <summary>
+    /// moreGamesWindow is set only when the probe returns text; on failure nothing changes.
+    /// </summary>
+    public void checkNetConnection()
+    {
+        var html = GetHtmlFromUri("http://google.com");
+        if (html == string.Empty)
+        {
+        }
+        else
+        {
+            TitleUI.instance.moreGamesWindow = true;
+        }
+    }
+
+    /// <summary>
+    /// Blocking request on the calling thread; returns at most the first 80 characters, or empty on
+    /// a non-2xx status or any exception.
+    /// </summary>
+    public string GetHtmlFromUri(string resource)
+    {
+        string html = string.Empty;
+        HttpWebRequest req = (HttpWebRequest)WebRequest.Create(resource);
+        try
+        {
+            using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+            {
+                // The range is 200 to 298, so status 299 counts as a failure.
+                bool isSuccess = (int)resp.StatusCode < 299 && (int)resp.StatusCode >= 200;
+                if (isSuccess)
+                {
+                    using (StreamReader reader = new StreamReader(resp.GetResponseStream()))
+                    {
+                        char[] cs = new char[80];
+                        reader.Read(cs, 0, cs.Length);
+                        foreach (char ch in cs)
+                        {
+                            html += ch;
+                        }
+                    }
+                }
+            }
+        }
+        catch
+        {
+            return string.Empty;
+        }
+        return html;
+    }
+}

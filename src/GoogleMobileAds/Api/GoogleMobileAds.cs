@@ -1,0 +1,33 @@
+namespace GoogleMobileAds.Api
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Declared names only; no members use them in the code shown.
+    /// </summary>
+    public enum AdPosition
+    {
+        Top,
+        Bottom,
+        TopLeft,
+        TopRight,
+        BottomLeft,
+        BottomRight,
+        Center,
+    }
+
+    /// <summary>
+    /// Only Male is used, in createAdRequest.
+    /// </summary>
+    public enum Gender
+    {
+        Unknown,
+        Male,
+        Female,
+    }
+
+    public enum NativeAdType
+    {
+        CustomTemplate,
+    }
+}
