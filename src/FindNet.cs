@@ -5,6 +5,7 @@ using UnityEngine;
 public class FindNet : MonoBehaviour
 {
     public GameObject popUp;
+    public string probeUrl = "http://google.com";
 
     void Start()
     {
@@ -16,7 +17,7 @@ public class FindNet : MonoBehaviour
     /// </summary>
     public void checkNetConnection()
     {
-        var html = GetHtmlFromUri("http://google.com");
+        var html = GetHtmlFromUri(probeUrl);
         if (html == string.Empty)
         {
         }
@@ -38,8 +39,7 @@ public class FindNet : MonoBehaviour
         {
             using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
             {
-                // The range is 200 to 298, so status 299 counts as a failure.
-                bool isSuccess = (int)resp.StatusCode < 299 && (int)resp.StatusCode >= 200;
+                bool isSuccess = (int)resp.StatusCode < 300 && (int)resp.StatusCode >= 200;
                 if (isSuccess)
                 {
                     using (StreamReader reader = new StreamReader(resp.GetResponseStream()))

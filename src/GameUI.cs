@@ -93,6 +93,7 @@ public class GameUI : MonoBehaviour
 
     public void moreGames()
     {
+        MoreGames.instance.ShowMoreGames();
     }
 
     /// <summary>
