@@ -18,6 +18,7 @@ public class GameManager : Singleton<GameManager>
     void Start()
     {
         bestScore = PlayerPrefs.GetInt("BestScore", 0);
+        soundOn = PlayerPrefs.GetInt("Sound", 1) == 1;
     }
 
     public void Restart()

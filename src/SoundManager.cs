@@ -37,8 +37,6 @@ public class SoundManager : Singleton<SoundManager> {
     {
 		MakeClickSound();
         mySources.volume = 1.0f;
-        // soundOn is not loaded from the Sound pref at startup, so it starts true even when the
-        // saved setting is off.
         Singleton<GameManager>.GetInstance().soundOn = true;
         PlayerPrefs.SetInt("Sound", 1);
     }
