@@ -59,7 +59,7 @@ public static class Host
         string state = Engine.scene + ": score " + gm.score + ", best " + gm.bestScore + ", sound " + PlayerPrefs.GetInt("Sound")
             + ", background " + PlayerPrefs.GetInt("GameMode") + ", open: " + string.Join(" ", Panels.Where(p => GameObject.Find(p) != null).DefaultIfEmpty("none"));
         StandSpawner spawner = GameObject.Find("Stands")?.GetComponent<StandSpawner>();
-        if (spawner == null) return state;
+        if (spawner == null) return state + ", net probe " + (TitleUI.instance.moreGamesWindow ? "answered" : "silent");
         Transform next = spawner.nextStand.transform;
         float half = next.GetComponent<BoxCollider2D>().size.x * next.localScale.x / 2, from = GameObject.Find("Rotator").transform.position.x;
         return state + string.Format(System.Globalization.CultureInfo.InvariantCulture, ", next stand {0:0.00} to {1:0.00} from the stick",
