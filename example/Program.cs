@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Host
 {
-    public static readonly string[] Panels = { "helpPanel", "exitPanel", "moreGamesPanel", "netPopUp", "gameOverPanel" };
+    static readonly string[] Panels = { "helpPanel", "exitPanel", "moreGamesPanel", "netPopUp", "gameOverPanel" };
 
     public static void Main()
     {

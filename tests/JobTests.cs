@@ -61,18 +61,14 @@ public class JobTests : SceneTest
     {
         Open();
         Host.Tap("help");
-        Engine.Press(KeyCode.Escape);
-        Host.Run(0.1f);
+        Escape();
         Assert.False(IsOpen("helpPanel") || IsOpen("exitPanel"));
-        Engine.Press(KeyCode.Escape);
-        Host.Run(0.1f);
+        Escape();
         Assert.True(IsOpen("exitPanel"));
-        Engine.Press(KeyCode.Escape);
-        Host.Run(0.1f);
+        Escape();
         Assert.False(IsOpen("exitPanel"));
         MoreGames.instance.ShowMoreGames();
-        Engine.Press(KeyCode.Escape);
-        Host.Run(0.1f);
+        Escape();
         Assert.False(IsOpen("exitPanel"));
     }
 
@@ -80,8 +76,7 @@ public class JobTests : SceneTest
     public void Job06_ExitYesQuits()
     {
         Open();
-        Engine.Press(KeyCode.Escape);
-        Host.Run(0.1f);
+        Escape();
         Host.Tap("yes");
         Assert.True(Engine.quit);
     }
@@ -245,8 +240,7 @@ public class JobTests : SceneTest
     {
         Play();
         Find<GameUI>("GameUI").netPopUP.SetActive(true);
-        Engine.Press(KeyCode.Escape);
-        Host.Run(0.1f);
+        Escape();
         Assert.False(IsOpen("netPopUp"));
     }
 

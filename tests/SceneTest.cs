@@ -31,6 +31,12 @@ public abstract class SceneTest
         Host.Run(0.1f);
     }
 
+    internal static void Escape()
+    {
+        Engine.Press(KeyCode.Escape);
+        Host.Run(0.1f);
+    }
+
     internal static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
     internal static GameManager GM => Singleton<GameManager>.GetInstance();
     internal static AudioSource Sounds => Singleton<SoundManager>.GetInstance().mySources;
