@@ -21,6 +21,7 @@ public class BackgroundScaling : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        int lastPlayedId = 0;
         if (!PlayerPrefs.HasKey("GameMode"))
         {
             PlayerPrefs.SetInt("GameMode", 0);
@@ -29,7 +30,7 @@ public class BackgroundScaling : MonoBehaviour
         }
         else
         {
-            int lastPlayedId = PlayerPrefs.GetInt("GameMode");
+            lastPlayedId = PlayerPrefs.GetInt("GameMode");
 
             // BG and FG are indexed together, so FG must have at least as many entries as BG.
             if (lastPlayedId != BG.Length - 1)
@@ -43,14 +44,14 @@ public class BackgroundScaling : MonoBehaviour
                 PlayerPrefs.SetInt("GameMode", 0);
                 settingForeGroundImages(BG[0], FG[0]);
             }
+        }
 
-            // These indices are also listed in OnClick and TitleUI; all three lists must change
-            // together.
-            if (lastPlayedId == 0 || lastPlayedId == 1 || lastPlayedId == 2 || lastPlayedId == 5 || lastPlayedId == 8 || lastPlayedId == 9)
-            {
-                ScoreText.color = Color.black;
-                helpText.color = Color.black;
-            }
+        // These indices are also listed in OnClick and TitleUI; all three lists must change
+        // together.
+        if (lastPlayedId == 0 || lastPlayedId == 1 || lastPlayedId == 2 || lastPlayedId == 5 || lastPlayedId == 8 || lastPlayedId == 9)
+        {
+            ScoreText.color = Color.black;
+            helpText.color = Color.black;
         }
 
         // The collider size read here is the one added by settingForeGroundImages, which is sized

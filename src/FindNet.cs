@@ -1,5 +1,6 @@
 using System.Net;
 using System.IO;
+using System.Threading.Tasks;
 using UnityEngine;
 
 public class FindNet : MonoBehaviour
@@ -13,18 +14,22 @@ public class FindNet : MonoBehaviour
     }
 
     /// <summary>
-    /// moreGamesWindow is set only when the probe returns text; on failure nothing changes.
+    /// The probe runs on a worker thread, so the game goes on while it waits; moreGamesWindow is set
+    /// only when the probe returns text; on failure nothing changes.
     /// </summary>
     public void checkNetConnection()
     {
-        var html = GetHtmlFromUri(probeUrl);
-        if (html == string.Empty)
+        Task.Run(() =>
         {
-        }
-        else
-        {
-            TitleUI.instance.moreGamesWindow = true;
-        }
+            var html = GetHtmlFromUri(probeUrl);
+            if (html == string.Empty)
+            {
+            }
+            else
+            {
+                TitleUI.instance.moreGamesWindow = true;
+            }
+        });
     }
 
     /// <summary>

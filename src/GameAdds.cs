@@ -23,6 +23,12 @@ public class GameAdds : MonoBehaviour
 
         RequestInterstitial();
     }
+
+    // Each Game scene load makes a new GameAdds, so the one going away releases its ad.
+    void OnDestroy()
+    {
+        interstitial.Destroy();
+    }
     
     /// <summary>
     /// Sets adsTrigger even when nothing is shown; if the ad has not loaded, the call does nothing.
@@ -40,7 +46,7 @@ public class GameAdds : MonoBehaviour
 
     /// <summary>
     /// Builds a new interstitial each time it is called. The only call is in Start, so at most one
-    /// ad loads per GameAdds instance.
+    /// ad loads per GameAdds instance, and OnDestroy releases it.
     /// </summary>
     public void RequestInterstitial()
     {

@@ -22,8 +22,8 @@ public class OnClick : MonoBehaviour
             Touch touch = Input.touches[0];
             if (touch.phase == TouchPhase.Began)
             {
-                // isClicked pairs each Began with one Ended, so a release without a matching press
-                // does nothing.
+                // isClicked pairs each Began with one Ended or Canceled, so a release without a
+                // matching press does nothing.
                 if (!isClicked)
                 {
                     isClicked = true;
@@ -31,7 +31,7 @@ public class OnClick : MonoBehaviour
                     stick.ToScale();
                 }
             }
-            if (touch.phase == TouchPhase.Ended)
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 if (isClicked)
                 {

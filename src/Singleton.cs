@@ -20,7 +20,7 @@ public abstract class Singleton<T_TYPE> : MonoBehaviour where T_TYPE : Singleton
         return _instance;
     }
 
-    void Awake()
+    protected virtual void Awake()
     {
         T_TYPE instance = GetInstance();
         if (instance == null)

@@ -19,7 +19,8 @@ public class SoundManager : Singleton<SoundManager> {
 	public AudioSource mySources;
 
 	// Use this for initialization
-	void Awake () {
+	protected override void Awake () {
+		base.Awake ();
 		// Defaults to sound on, before any Start reads the key.
 		if(!PlayerPrefs.HasKey("Sound"))
 		{

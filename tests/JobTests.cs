@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -104,11 +105,11 @@ public class JobTests : SceneTest
         int port = ClosedPort();
         net.probeUrl = "http://127.0.0.1:" + port + "/";
         net.checkNetConnection();
-        Assert.False(TitleUI.instance.moreGamesWindow);
+        Assert.False(SpinWait.SpinUntil(() => TitleUI.instance.moreGamesWindow, 1000));
         using (HttpListener listener = Serve(port, 200, "<html>hello</html>"))
         {
             net.checkNetConnection();
-            Assert.True(TitleUI.instance.moreGamesWindow);
+            Assert.True(SpinWait.SpinUntil(() => TitleUI.instance.moreGamesWindow, 5000));
         }
     }
 
@@ -291,8 +292,8 @@ public class JobTests : SceneTest
         Host.Tap("play");
         Host.Run(0.1f);
         Assert.Same(first, GM);
-        Assert.True(titleSound == null);
-        Assert.True(Singleton<SoundManager>.GetInstance() != null);
+        Assert.Same(titleSound, Singleton<SoundManager>.GetInstance());
+        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.GetComponent<SoundManager>() != null);
         Engine.Load("Title");
         Host.Run(0.1f);
         Assert.Same(first, GM);

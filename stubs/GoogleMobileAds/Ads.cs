@@ -1,6 +1,6 @@
 // Plain stand-in for the Google Mobile Ads service (not its SDK): no network and no ads. LoadAd marks
 // the ad loaded and raises OnAdLoaded; Show of a loaded ad raises OnAdOpening then OnAdClosed and
-// unloads it. A request keeps what its builder was given.
+// unloads it; Destroy unloads it for good. A request keeps what its builder was given.
 using System;
 using System.Collections.Generic;
 
@@ -49,6 +49,9 @@ namespace GoogleMobileAds.Api
         }
 
         public bool IsLoaded() => loaded;
+
+        /// <summary>Releases the ad: it is no longer loaded and can't be shown.</summary>
+        public void Destroy() => loaded = false;
 
         public void Show()
         {

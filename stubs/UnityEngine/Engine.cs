@@ -93,7 +93,9 @@ namespace UnityEngine
 
         internal void Remove()
         {
+            if (destroyed) return;
             destroyed = true;
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().Where(b => b.started).ToList()) b.Send("OnDestroy");
             Engine.objects.Remove(this);
             transform.parent?.children.Remove(transform);
             foreach (Transform child in transform.children.ToList()) child.gameObject.Remove();
