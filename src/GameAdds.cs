@@ -6,7 +6,7 @@ using GoogleMobileAds.Api;
 public class GameAdds : MonoBehaviour
 {
     /// <summary>
-    /// Empty and never read in the code shown.
+    /// Empty and never read.
     /// </summary>
     private const string AD_UNIT_ID = "";
     //Interstial Ad
@@ -50,11 +50,9 @@ public class GameAdds : MonoBehaviour
     /// </summary>
     public void RequestInterstitial()
     {
-        string adUnitId = INTERSTITIAL_ID;
-
         // Initialize an InterstitialAd.
 
-        interstitial = new InterstitialAd(adUnitId);
+        interstitial = new InterstitialAd(INTERSTITIAL_ID);
         // Called when an ad request has successfully loaded.
         interstitial.OnAdLoaded += HandleInterstitialLoaded;
         // Called when an ad request failed to load.
@@ -66,15 +64,14 @@ public class GameAdds : MonoBehaviour
         // Called when the ad click caused the user to leave the application.
         interstitial.OnAdLeavingApplication += HandleInterstitialLeftApplication;
         // Create an empty ad request.
-        AdRequest request = new AdRequest.Builder().Build(); ;
+        AdRequest request = new AdRequest.Builder().Build();
         // Load the interstitial with the request.
         interstitial.LoadAd(request);
 
     }
 
     /// <summary>
-    /// Builds a request with test devices, targeting and an extra; nothing in the code shown calls
-    /// it.
+    /// Builds a request with test devices, targeting and an extra; nothing calls it.
     /// </summary>
     public AdRequest createAdRequest()
     {

@@ -3,7 +3,7 @@ namespace GoogleMobileAds.Api
     using UnityEngine;
 
     /// <summary>
-    /// Declared names only; no members use them in the code shown.
+    /// Declared names only; nothing uses them.
     /// </summary>
     public enum AdPosition
     {
